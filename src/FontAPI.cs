@@ -31,9 +31,30 @@ namespace FontBuilder
 			int maj, min, pat;
 			FreeTypeAPI.FT_Library_Version(library, out maj, out min, out pat);
 
-			// only 2.3.7 works.
-			if (maj != 2 || min != 3 || pat != 7)
+			// The declarations follow FreeType 2's ABI, so any 2.x release works.
+			if (maj != 2)
 				System.Windows.Forms.MessageBox.Show("Invalid FreeType library version.", "Error");
+		}
+
+		//# Constructors
+
+		/// <summary>
+		/// Opens the first face of the font file. Throws when FreeType cannot open it.
+		/// </summary>
+		public unsafe Face(string path)
+		{
+			scaleX = 1;
+			scaleY = 1;
+			renderMode = GlyphRenderMode.Normal;
+
+			IntPtr pathPtr = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(path);
+			try
+			{
+				int error = FreeTypeAPI.FT_New_Face(library, pathPtr, 0, out face);
+				if (error != 0)
+					throw new ArgumentException(string.Format("FreeType cannot open '{0}' (error {1}).", path, error));
+			}
+			finally { System.Runtime.InteropServices.Marshal.FreeHGlobal(pathPtr); }
 		}
 
 		//# Public properties
@@ -77,7 +98,7 @@ namespace FontBuilder
 
 		public unsafe int NumGlyphs
 		{
-			get {return face == null ? 0 : face->num_glyphs;}
+			get {return face == null ? 0 : (int)face->num_glyphs;}
 		}
 
 		/// <summary>Font is represented as vectors and can be scaled</summary>
@@ -260,7 +281,7 @@ namespace FontBuilder
 		public unsafe char GetFirstChar(out uint gindex)
 		{
 			uint glyphIndex;
-			uint charcode = FreeTypeAPI.FT_Get_First_Char(face, out glyphIndex);
+			uint charcode = (uint)FreeTypeAPI.FT_Get_First_Char(face, out glyphIndex);
 			gindex = glyphIndex;
 
 			if (doTranslateSymbols)
@@ -308,7 +329,7 @@ namespace FontBuilder
 			}
 
 			uint glyphIndex;
-			uint charcode = FreeTypeAPI.FT_Get_Next_Char(face, previous, out glyphIndex);
+			uint charcode = (uint)FreeTypeAPI.FT_Get_Next_Char(face, previous, out glyphIndex);
 			gindex = glyphIndex;
 
 			if (doTranslateSymbols)
@@ -350,7 +371,7 @@ namespace FontBuilder
 			FreeTypeAPI.FT_Vector kern;
 			FreeTypeAPI.FT_Get_Kerning(face, leftGlyphIndex, rightGlyphIndex, 0, out kern);
 			// Only the horizontal kerning is returned, in whole pixels.
-			return kern.x >> 6;
+			return (int)(kern.x >> 6);
 		}
 
 		//# Private methods

@@ -18,8 +18,8 @@ namespace FontBuilder
 		[StructLayout(LayoutKind.Sequential)]
 		public struct FT_BBox
 		{
-			public int xMin, yMin;
-			public int xMax, yMax;
+			public long xMin, yMin;
+			public long xMax, yMax;
 		}
 
 		#endregion
@@ -178,7 +178,7 @@ namespace FontBuilder
 		/// can return non-zero.
 		/// </summary>
 		[System.Flags]
-		public enum FT_Face_Flag
+		public enum FT_Face_Flag : long
 		{
 			FT_FACE_FLAG_SCALABLE = 1 << 0,
 			FT_FACE_FLAG_FIXED_SIZES = 1 << 1,
@@ -199,11 +199,11 @@ namespace FontBuilder
 		[StructLayout(LayoutKind.Sequential)]
 		public unsafe struct FT_FaceRec
 		{
-			public int num_faces;
-			public int face_index;
+			public long num_faces;
+			public long face_index;
 			public FT_Face_Flag face_flags;
-			public int style_flags;
-			public int num_glyphs;
+			public long style_flags;
+			public long num_glyphs;
 			public sbyte* family_name;
 			public sbyte* style_name;
 			public int num_fixed_sizes;
@@ -268,8 +268,8 @@ namespace FontBuilder
 			public uint reserved;
 			public FT_Generic generic;
 			public FT_Glyph_Metrics metrics;
-			public int linearHoriAdvance;
-			public int linearVertAdvance;
+			public long linearHoriAdvance;
+			public long linearVertAdvance;
 			public FT_Vector advance;
 			public FT_Glyph_Format format;
 			public FT_Bitmap bitmap;
@@ -279,9 +279,9 @@ namespace FontBuilder
 			public uint num_subglyphs;
 			public void* subglyphs;
 			public void* control_data;
-			public int control_len;
-			public int lsb_delta;
-			public int rsb_delta;
+			public long control_len;
+			public long lsb_delta;
+			public long rsb_delta;
 		}
 
 		#endregion
@@ -327,14 +327,14 @@ namespace FontBuilder
 			/// <summary>
 			/// Native metric values, with units set by FreeType and not converted here.
 			/// </summary>
-			public int width;
-			public int height;
-			public int horiBearingX;
-			public int horiBearingY;
-			public int horiAdvance;
-			public int vertBearingX;
-			public int vertBearingY;
-			public int vertAdvance;
+			public long width;
+			public long height;
+			public long horiBearingX;
+			public long horiBearingY;
+			public long horiAdvance;
+			public long vertBearingX;
+			public long vertBearingY;
+			public long vertAdvance;
 		}
 
 		#endregion
@@ -345,8 +345,8 @@ namespace FontBuilder
 		[StructLayout(LayoutKind.Sequential)]
         public struct FT_Matrix
 		{
-			public int xx, xy;
-			public int yx, yy;
+			public long xx, xy;
+			public long yx, yy;
 		}
 
 		#endregion
@@ -401,12 +401,12 @@ namespace FontBuilder
 		{
 			public ushort x_ppem;
 			public ushort y_ppem;
-			public int x_scale;
-			public int y_scale;
-			public int ascender;
-			public int descender;
-			public int height;
-			public int max_advance;
+			public long x_scale;
+			public long y_scale;
+			public long ascender;
+			public long descender;
+			public long height;
+			public long max_advance;
 		}
 
 		#endregion
@@ -417,8 +417,8 @@ namespace FontBuilder
 		[StructLayout(LayoutKind.Sequential)]
 		public struct FT_Vector
 		{
-			public int x;
-			public int y;
+			public long x;
+			public long y;
 		}
 
 		#endregion
@@ -447,7 +447,7 @@ namespace FontBuilder
 		/// ANSI string and free it after the call.
 		/// </summary>
 		[DllImport("freetype", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
-		public unsafe static extern int FT_New_Face(IntPtr library, IntPtr filepathname, int face_index, out FT_FaceRec* aface);
+		public unsafe static extern int FT_New_Face(IntPtr library, IntPtr filepathname, long face_index, out FT_FaceRec* aface);
 
 		#endregion
 
@@ -457,10 +457,10 @@ namespace FontBuilder
 		public unsafe static extern int FT_Done_Face(FT_FaceRec* face);
 
 		[DllImport("freetype", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
-		public unsafe static extern int FT_Set_Char_Size(FT_FaceRec* face, uint char_width, uint char_height, uint horz_resolution, uint vert_resolution);
+		public unsafe static extern int FT_Set_Char_Size(FT_FaceRec* face, long char_width, long char_height, uint horz_resolution, uint vert_resolution);
 
 		[DllImport("freetype", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
-		public unsafe static extern int FT_Load_Char(FT_FaceRec* face, uint char_code, int load_flags);
+		public unsafe static extern int FT_Load_Char(FT_FaceRec* face, ulong char_code, int load_flags);
 
 		[DllImport("freetype", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
 		public unsafe static extern void FT_Set_Transform(FT_FaceRec* face, FT_Matrix* matrix, FT_Vector* delta);
@@ -476,16 +476,16 @@ namespace FontBuilder
 		public unsafe static extern int FT_Set_Charmap(FT_FaceRec* face, FT_CharMapRec* charmap);
 
 		[DllImport("freetype", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
-		public unsafe static extern uint FT_Get_Char_Index(FT_FaceRec* face, uint charcode);
+		public unsafe static extern uint FT_Get_Char_Index(FT_FaceRec* face, ulong charcode);
 
 		[DllImport("freetype", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
-		public unsafe static extern uint FT_Get_First_Char(FT_FaceRec* face, out uint agindex);
+		public unsafe static extern ulong FT_Get_First_Char(FT_FaceRec* face, out uint agindex);
 
 		/// <summary>
 		/// Returns 0 when no mapped code follows char_code. Callers treat 0 as the end.
 		/// </summary>
 		[DllImport("freetype", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
-		public unsafe static extern uint FT_Get_Next_Char(FT_FaceRec* face, uint char_code, out uint agindex);
+		public unsafe static extern ulong FT_Get_Next_Char(FT_FaceRec* face, ulong char_code, out uint agindex);
 
 		#endregion
 
@@ -505,7 +505,7 @@ namespace FontBuilder
 		public unsafe static extern void FT_Done_Glyph(FT_GlyphRec* glyph);
 
 		[DllImport("freetype", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
-		public unsafe static extern int FT_Outline_Embolden(FT_Outline* outline, int strength);
+		public unsafe static extern int FT_Outline_Embolden(FT_Outline* outline, long strength);
 
 		#endregion
 

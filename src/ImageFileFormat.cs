@@ -14,6 +14,7 @@ namespace FontBuilder
 		Light,
 		Lcd,
 		LcdV,
+		Mono,
 	}
 
 	/// <summary>

@@ -1,0 +1,69 @@
+using System;
+using System.Drawing;
+using Xunit;
+
+namespace FontBuilder.Tests
+{
+	public class FaceTests
+	{
+		static int[] Alphas(Image image)
+		{
+			Bitmap bmp = (Bitmap)image;
+			int[] alphas = new int[bmp.Width * bmp.Height];
+			for (int y = 0; y < bmp.Height; y++)
+				for (int x = 0; x < bmp.Width; x++)
+					alphas[y * bmp.Width + x] = bmp.GetPixel(x, y).A;
+			return alphas;
+		}
+
+		[Fact]
+		public void FaceAndGlyphReadFreeTypesRecords()
+		{
+			using (Face face = new Face(App.Sans))
+			{
+				face.Size = 14;
+				Assert.Equal("DejaVu Sans", face.Family);
+				Assert.Equal("Book", face.Style);
+				Assert.Equal(CharmapEncoding.Unicode, face.Encoding);
+				Assert.True(face.IsScalable && face.HasKerningInformation);
+				Assert.Equal(22, face.Height);
+				Assert.Equal(18, face.Ascender);
+				Assert.Equal(-5, face.Descender);
+
+				Glyph a = face.GetGlyph('A');
+				Assert.Equal(13, a.Width);
+				Assert.Equal(14, a.Height);
+				Assert.Equal(13, a.Advance);
+				Assert.Equal(14, a.BearingY);
+				Assert.Equal(-1, a.GetKerning('V'));
+				int[] alphas = Alphas(a.GetImage(Color.Red));
+				Assert.Contains(255, alphas);
+				Assert.Contains(alphas, v => v > 0 && v < 255);
+				Assert.Equal(Color.Red.ToArgb(), ((Bitmap)a.GetImage(Color.Red)).GetPixel(6, 0).ToArgb() | unchecked((int)0xFF000000));
+
+				// A space has no pixels, and a character the face lacks has no glyph.
+				Assert.Null(face.GetGlyph(' ').GetImage(Color.Red));
+				Assert.Null(face.GetGlyph('\uE000'));
+			}
+		}
+
+		[Fact]
+		public void MonoRenderModeGivesOneBitCoverage()
+		{
+			using (Face face = new Face(App.Sans))
+			{
+				face.Size = 14;
+				face.RenderMode = GlyphRenderMode.Mono;
+				int[] alphas = Alphas(face.GetGlyph('S').GetImage(Color.White));
+				Assert.All(alphas, v => Assert.True(v == 0 || v == 255));
+				Assert.Contains(255, alphas);
+			}
+		}
+
+		[Fact]
+		public void AFileFreeTypeRefusesThrows()
+		{
+			Assert.ThrowsAny<Exception>(() => new Face(typeof(FaceTests).Assembly.Location));
+		}
+	}
+}
