@@ -40,6 +40,7 @@ namespace FontBuilder
         private string charset;
         private Face selectedFace;
 
+        private Face fontFace;
         private Glyph[] fontGlyphs;
         private CharDesc[] fontDescChars;
         private int fontSpaceWidth;
@@ -293,7 +294,10 @@ namespace FontBuilder
             Point[] points = new Point[count];
             int cellHeight = 0;
             fontSpaceWidth = 0;
-            using (var face = new Face(path))
+            // The face lives as long as fontGlyphs, whose kerning the descriptor writers read, and
+            // is released when the next generation replaces them.
+            fontFace?.Dispose();
+            Face face = fontFace = new Face(path);
             {
                 face.Size = float.Parse(cboFontSize.Text);
                 face.ScaleX = (float)spnScaleX.Value / 100f;
@@ -522,9 +526,8 @@ namespace FontBuilder
                     // texels carry the same colour as the glyphs.
                     Color colorTransparent = Color.FromArgb(0, lblFontColor.BackColor);
                     graphics.Clear(colorTransparent);
-                    // SourceCopy replaces destination pixels, alpha included, instead of blending
-                    // them over the cleared background.
-                    graphics.CompositingMode = CompositingMode.SourceCopy;
+                    // The glyphs are blended over the cleared background; the cells never overlap,
+                    // so each keeps its own pixels.
 
                     int maxYPoint = -1;
                     for (i = 0; i < count; ++i)
@@ -579,9 +582,9 @@ namespace FontBuilder
                 }
                 finally { graphics?.Dispose(); }
             }
-            // Without the grid, the preview can return the bitmap as drawn. Exported images always
-            // go through the grid pass.
-            if (preview && !chkGrid.Checked)
+            // Without the grid, the preview can return the bitmap as drawn. Exported images go
+            // through the grid pass only when a separator or the grid reserves space for it.
+            if ((preview && !chkGrid.Checked) || gridSize == 0)
             {
                 return bmp;
             }
@@ -848,7 +851,7 @@ namespace FontBuilder
             if (spnCharSpacing.Value != 0)
                 xmlDoc.WriteAttributeString("spacing", spnCharSpacing.Value.ToString());
             if (spnLineSpacing.Value != 0)
-                xmlDoc.WriteAttributeString("spacing", spnLineSpacing.Value.ToString());
+                xmlDoc.WriteAttributeString("linespacing", spnLineSpacing.Value.ToString());
             for (int i = 0; i < fontDescChars.Length; ++i)
             {
                 xmlDoc.WriteStartElement("Char");
@@ -1105,7 +1108,7 @@ namespace FontBuilder
                                 break;
                         }
                         ImageColorFormat colorFormat = cboImageColorFormat.SelectedItem as ImageColorFormat;
-                        string fileName = editOutputDirectory.Text + "\\" + editImageTitle.Text + sExt;
+                        string fileName = Path.Combine(editOutputDirectory.Text, editImageTitle.Text + sExt);
                         if (sExt == ".tga")
                         {
                             SaveImageAsTga(bmp, fileName, colorFormat.Format);
@@ -1143,7 +1146,7 @@ namespace FontBuilder
             {
                 case 0:
                     {
-                        string fileName = editOutputDirectory.Text + "\\" + editSchemeTitle.Text;
+                        string fileName = Path.Combine(editOutputDirectory.Text, editSchemeTitle.Text);
                         Encoding enc = Encoding.UTF8;
                         // The indexes match the encoding list: 0 ANSI (the system code page), 1
                         // UTF-8, 2 UTF-16 little-endian, 3 UTF-16 big-endian.
@@ -1164,7 +1167,7 @@ namespace FontBuilder
                     break;
                 case 1:
                     {
-                        string fileName = editOutputDirectory.Text + "\\" + editSchemeTitle.Text;
+                        string fileName = Path.Combine(editOutputDirectory.Text, editSchemeTitle.Text);
                         Encoding enc = Encoding.UTF8;
                         switch (cboSchemeEncoding.SelectedIndex)
                         {
@@ -2694,7 +2697,7 @@ namespace FontBuilder
             editOutputDirectory.ReadOnly = true;
             editOutputDirectory.Size = new Size(202, 18);
             editOutputDirectory.TabIndex = 22;
-            editOutputDirectory.Text = ".\\";
+            editOutputDirectory.Text = ".";
             // 
             // cboImageFileFormat
             // 
