@@ -341,6 +341,11 @@ namespace FontBuilder
 				charcode -= 0xf000;
 			}
 
+			// A code past 0xFFFF does not fit in a char; cut to 16 bits it would restart the
+			// iteration lower down, so it ends the iteration like 0.
+			if (charcode > 0xffff)
+				return '\0';
+
 			return (char)charcode;
 		}
 

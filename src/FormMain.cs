@@ -412,7 +412,7 @@ namespace FontBuilder
                             pt.Y += cellHeight;
                         }
                     }
-                    textureSize.Height = pt.Y + cellHeight;
+                    textureSize.Height = pt.Y;
                 }
                 else
                 {

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using FontBuilder;
 using Xunit;
@@ -63,21 +64,44 @@ namespace FontBuilder.Tests
 		}
 
 		/// <summary>
-		/// Runs act on the modal window that the next call opens: a timer started on this thread
-		/// ticks inside the modal loop.
+		/// Calls open, which shows a modal window, and runs act on that window from a timer
+		/// started on this thread, which ticks inside the modal loop. What act throws is thrown
+		/// here once the window has closed.
 		/// </summary>
-		public static void OnModal(Action<Form> act)
+		public static void Modal(Action open, Action<Form> act)
 		{
-			Timer timer = new Timer { Interval = 200 };
+			Exception error = null;
+			Timer timer = new Timer { Interval = 100 };
 			timer.Tick += (s, e) =>
 			{
 				Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
 				if (dialog == null)
 					return;
 				timer.Stop();
-				act(dialog);
+				try { act(dialog); }
+				catch (Exception ex) { error = ex; dialog.DialogResult = DialogResult.Cancel; }
 			};
 			timer.Start();
+			try { open(); }
+			finally { timer.Dispose(); }
+			if (error != null)
+				ExceptionDispatchInfo.Capture(error).Throw();
+		}
+
+		/// <summary>Answers a file dialog as a user would: file type, file name, then its button.</summary>
+		public static void AnswerFileDialog(Form dialog, string path, int filterIndex = 1)
+		{
+			ComboBox[] boxes = dialog.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ToArray();
+			boxes[0].SelectedIndex = filterIndex - 1;
+			boxes[1].Text = path;
+			dialog.AcceptButton.PerformClick();
+		}
+
+		/// <summary>Answers a folder, colour or other common dialog with OK and the given choice.</summary>
+		public static void AnswerCommonDialog(Form dialog, Action<CommonDialog> choose)
+		{
+			choose(Get<CommonDialog>(dialog, "owner"));
+			dialog.DialogResult = DialogResult.OK;
 		}
 	}
 }

@@ -61,6 +61,17 @@ namespace FontBuilder.Tests
 		}
 
 		[Fact]
+		public void IterationEndsBeforeCodesPastTheBmp()
+		{
+			// DejaVu Sans maps U+FFFD and codes past 0xFFFF after it.
+			using (Face face = new Face(App.Sans))
+			{
+				Assert.Equal('\uFFFD', face.GetNextChar('\uFFFC'));
+				Assert.Equal('\0', face.GetNextChar('\uFFFD'));
+			}
+		}
+
+		[Fact]
 		public void AFileFreeTypeRefusesThrows()
 		{
 			Assert.ThrowsAny<Exception>(() => new Face(typeof(FaceTests).Assembly.Location));
