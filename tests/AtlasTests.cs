@@ -88,7 +88,7 @@ namespace FontBuilder.Tests
 					{
 						for (int x = 0; x < export.Width; x++)
 							grid.Add(new Point(x, r.Y - 1));
-						for (int y = r.Y; y < r.Y - 1 + r.Height + 1; y++)
+						for (int y = r.Y; y < r.Bottom; y++)
 							grid.Add(new Point(r.Right, y));
 					}
 					for (int y = 0; y < export.Height; y++)

@@ -36,10 +36,11 @@ namespace FontBuilder.Tests
 				Assert.Equal(13, a.Advance);
 				Assert.Equal(14, a.BearingY);
 				Assert.Equal(-1, a.GetKerning('V'));
-				int[] alphas = Alphas(a.GetImage(Color.Red));
-				Assert.Contains(255, alphas);
+				Bitmap image = (Bitmap)a.GetImage(Color.Red);
+				int[] alphas = Alphas(image);
 				Assert.Contains(alphas, v => v > 0 && v < 255);
-				Assert.Equal(Color.Red.ToArgb(), ((Bitmap)a.GetImage(Color.Red)).GetPixel(6, 0).ToArgb() | unchecked((int)0xFF000000));
+				int opaque = Array.IndexOf(alphas, 255);
+				Assert.Equal(Color.Red.ToArgb(), image.GetPixel(opaque % image.Width, opaque / image.Width).ToArgb());
 
 				// A space has no pixels, and a character the face lacks has no glyph.
 				Assert.Null(face.GetGlyph(' ').GetImage(Color.Red));
