@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -44,6 +45,17 @@ namespace FontBuilder.Tests
 			form.Show();
 			Application.DoEvents();
 			return form;
+		}
+
+		/// <summary>The alpha of every pixel, row by row.</summary>
+		public static int[] Alphas(Image image)
+		{
+			Bitmap bmp = (Bitmap)image;
+			int[] alphas = new int[bmp.Width * bmp.Height];
+			for (int y = 0; y < bmp.Height; y++)
+				for (int x = 0; x < bmp.Width; x++)
+					alphas[y * bmp.Width + x] = bmp.GetPixel(x, y).A;
+			return alphas;
 		}
 
 		public static T Get<T>(object owner, string name)

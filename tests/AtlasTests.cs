@@ -61,9 +61,7 @@ namespace FontBuilder.Tests
 				using (Bitmap export = Export(form))
 				{
 					Assert.Equal(preview.Size, export.Size);
-					for (int y = 0; y < export.Height; y++)
-						for (int x = 0; x < export.Width; x++)
-							Assert.Equal(preview.GetPixel(x, y).A, export.GetPixel(x, y).A);
+					Assert.Equal(App.Alphas(preview), App.Alphas(export));
 				}
 			}
 		}

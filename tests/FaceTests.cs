@@ -6,16 +6,6 @@ namespace FontBuilder.Tests
 {
 	public class FaceTests
 	{
-		static int[] Alphas(Image image)
-		{
-			Bitmap bmp = (Bitmap)image;
-			int[] alphas = new int[bmp.Width * bmp.Height];
-			for (int y = 0; y < bmp.Height; y++)
-				for (int x = 0; x < bmp.Width; x++)
-					alphas[y * bmp.Width + x] = bmp.GetPixel(x, y).A;
-			return alphas;
-		}
-
 		[Fact]
 		public void FaceAndGlyphReadFreeTypesRecords()
 		{
@@ -37,7 +27,7 @@ namespace FontBuilder.Tests
 				Assert.Equal(14, a.BearingY);
 				Assert.Equal(-1, a.GetKerning('V'));
 				Bitmap image = (Bitmap)a.GetImage(Color.Red);
-				int[] alphas = Alphas(image);
+				int[] alphas = App.Alphas(image);
 				Assert.Contains(alphas, v => v > 0 && v < 255);
 				int opaque = Array.IndexOf(alphas, 255);
 				Assert.Equal(Color.Red.ToArgb(), image.GetPixel(opaque % image.Width, opaque / image.Width).ToArgb());
@@ -55,7 +45,7 @@ namespace FontBuilder.Tests
 			{
 				face.Size = 14;
 				face.RenderMode = GlyphRenderMode.Mono;
-				int[] alphas = Alphas(face.GetGlyph('S').GetImage(Color.White));
+				int[] alphas = App.Alphas(face.GetGlyph('S').GetImage(Color.White));
 				Assert.All(alphas, v => Assert.True(v == 0 || v == 255));
 				Assert.Contains(255, alphas);
 			}

@@ -87,10 +87,7 @@ namespace FontBuilder.Tests
 			{
 				App.Get<RichTextBox>(form, "tbChars").Text = "S@";
 				App.Get<CheckBox>(form, "chkSmoothing").Checked = false;
-				Bitmap bmp = AtlasTests.Preview(form);
-				for (int y = 0; y < bmp.Height; y++)
-					for (int x = 0; x < bmp.Width; x++)
-						Assert.True(bmp.GetPixel(x, y).A == 0 || bmp.GetPixel(x, y).A == 255);
+				Assert.All(App.Alphas(AtlasTests.Preview(form)), v => Assert.True(v == 0 || v == 255));
 			}
 		}
 
