@@ -148,10 +148,10 @@ namespace FontBuilder
 					this.face.Size = 18.0f;
 				}
 
-				// Rebuilding the cells also clears the selection. The scroll settings are not
-				// recomputed here, so the row count stays as it was until the range or size
-				// changes.
+				// Rebuilding the cells also clears the selection, and the row count follows the new
+				// cells.
 				this.InitializeCellsList();
+				this.InitializeVScrollSettings();
 			}
 		}
 
@@ -264,6 +264,7 @@ namespace FontBuilder
 					firstVisibleRow = numRows - numVisibleRows;
 				}
 			}
+			vscrollBar.Value = firstVisibleRow;
 		}
 
 		private void InitializeCellsList()
@@ -351,12 +352,13 @@ namespace FontBuilder
 			int row = e.Y / CharMapView.CellHeight;
 			int realRow = row + firstVisibleRow;
 
-			// Row is offset by the scroll position before mapping to the list. A column past
-			// numVisibleColumns still yields an index, which lands on a cell in the next row.
+			// Row is offset by the scroll position before mapping to the list. Only whole visible
+			// cells count: a column past numVisibleColumns would land on a cell in the next row.
 			int index = numVisibleColumns * realRow + column;
 			int mouseOverCharCode = 0;
 
-			if (index >= 0 && index < cells.Count)
+			if (index >= 0 && index < cells.Count && e.X >= 0 && e.Y >= 0 &&
+				column < numVisibleColumns && row < numVisibleRows)
 			{
 				CharCell cell = cells[index];
 
@@ -406,8 +408,9 @@ namespace FontBuilder
 			int index = numVisibleColumns * realRow + column;
 			bool characterSelectionChanged = false;
 
-			// Unlike OnMouseMove, there is no lower bound check here.
-			if (index < cells.Count)
+			// Unlike OnMouseMove, there is no lower bound check here. The partial column and row
+			// past the whole cells hold no cell.
+			if (index < cells.Count && column < numVisibleColumns && row < numVisibleRows)
 			{
 				CharCell cell = cells[index];
 				cell.isSelected = !cell.isSelected;
@@ -575,6 +578,10 @@ namespace FontBuilder
 
 				pe.Graphics.DrawImageUnscaled(bitmap, pe.ClipRectangle);
 			}
+
+			gridPen.Dispose();
+			selectedBackgroundBrush.Dispose();
+			disabledBackgroundBrush.Dispose();
 
 			base.OnPaint(pe);
 		}

@@ -158,7 +158,7 @@ namespace FontBuilder
             AddCharSetToList("Kannada", 0x0c80, 0x0cff);
             AddCharSetToList("Malayalam", 0x0d00, 0x0d7f);
             AddCharSetToList("Sinhala", 0x0d80, 0x0dff);
-            AddCharSetToList("Sinhala", 0x0f00, 0x0fff);
+            AddCharSetToList("Tibetan", 0x0f00, 0x0fff);
             AddCharSetToList("Phags-pa", 0xa840, 0xa87f);
             AddCharSetToList("Limbu", 0x1900, 0x194f);
             AddCharSetToList("Syloti Nagri", 0xa800, 0xa82f);

@@ -30,7 +30,7 @@ namespace FontBuilder
 
         public string SelectedFamily => selectedFace != null ? selectedFace.Family : "";
         public string SelectedStyle => selectedFace != null ? selectedFace.Style : "";
-        public int SelectedSize => int.Parse(cboFontSize.SelectedText);
+        public int SelectedSize => int.Parse(cboFontSize.Text);
         public string CharSet => charset != null ? charset : "";
 
         [DllImport("shell32", EntryPoint = "SHGetFolderPath", CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
@@ -580,7 +580,7 @@ namespace FontBuilder
                         }
                     }
                 }
-                finally { graphics?.Dispose(); }
+                finally { graphics?.Dispose(); pen.Dispose(); }
             }
             // Without the grid, the preview can return the bitmap as drawn. Exported images go
             // through the grid pass only when a separator or the grid reserves space for it.
@@ -737,7 +737,7 @@ namespace FontBuilder
                 try
                 {
                     fileStream = new FileStream(sFileName,
-                        FileMode.OpenOrCreate, FileAccess.Write);
+                        FileMode.Create, FileAccess.Write);
                 }
                 catch
                 {

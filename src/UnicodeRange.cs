@@ -46,9 +46,9 @@ namespace FontBuilder
 				if (range == null)
 				{
 					range = "";
-					for (char i = from; i <= to; i++)
+					for (int i = from; i <= to; i++)
 					{
-						range += i;
+						range += (char)i;
 					}
 				}
 				return range;

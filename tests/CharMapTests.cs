@@ -11,7 +11,26 @@ namespace FontBuilder.Tests
 		static void Mouse(CharMapView view, string handler, int index)
 		{
 			int columns = App.Get<int>(view, "numVisibleColumns");
-			App.Call(view, handler, new MouseEventArgs(MouseButtons.Left, 1, index % columns * 32 + 16, index / columns * 40 + 20, 0));
+			Mouse(view, handler, index % columns * 32 + 16, index / columns * 40 + 20);
+		}
+
+		static void Mouse(CharMapView view, string handler, int x, int y)
+		{
+			App.Call(view, handler, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+		}
+
+		/// <summary>Opens the char map on DejaVu Sans with the named set on screen and runs act on it.</summary>
+		static void WithSet(string name, Action<FormCharMap, CharMapView> act)
+		{
+			using (FormMain form = App.Start())
+				App.Modal(() => App.Click(form, "btnSelectFromCharMap_Click"), d =>
+				{
+					FormCharMap map = (FormCharMap)d;
+					CheckedListBox sets = App.Get<CheckedListBox>(map, "lbScripts");
+					sets.SelectedIndex = sets.Items.Cast<object>().ToList().FindIndex(s => s.ToString() == name);
+					act(map, map.charMapView);
+					App.Get<Button>(map, "button2").PerformClick();
+				});
 		}
 
 		static string Range(Face face, char from, char to)
@@ -71,6 +90,44 @@ namespace FontBuilder.Tests
 				});
 				Assert.Equal("xyz", App.Get<RichTextBox>(form, "tbChars").Text);
 			}
+		}
+
+		[Fact]
+		public void OnlyWholeVisibleCellsAnswerTheMouse()
+		{
+			WithSet("Latin Extended-B", (map, view) =>
+			{
+				// A wider view leaves a strip right of the last whole column; a partial row lies
+				// below the last whole row.
+				view.Width += 20;
+				int right = App.Get<int>(view, "numVisibleColumns") * 32 + 2;
+				int below = App.Get<int>(view, "numVisibleRows") * 40;
+				Mouse(view, "OnMouseDown", right, 20);
+				Mouse(view, "OnMouseDown", 16, below);
+				Assert.Empty(view.SelectedCharacters);
+
+				// A drag from the first cell through the strip, the partial row and past the
+				// edges selects that cell alone.
+				Mouse(view, "OnMouseDown", 16, 20);
+				Mouse(view, "OnMouseMove", right, 20);
+				Mouse(view, "OnMouseMove", 16, below + 50);
+				Mouse(view, "OnMouseMove", -40, 60);
+				Assert.Equal(new[] { '\u0180' }, view.SelectedCharacters);
+				Assert.Equal(0, view.MouseOverCharCode);
+			});
+		}
+
+		[Fact]
+		public void RowsFollowANewFontInTheSameSet()
+		{
+			// DejaVu Sans has 16 rows of Mathematical Operators, DejaVu Serif 7.
+			WithSet("Mathematical Operators", (map, view) =>
+			{
+				VScrollBar bar = App.Get<VScrollBar>(view, "vscrollBar");
+				Assert.True(bar.Enabled);
+				view.FontPath = App.DejaVu + "DejaVuSerif.ttf";
+				Assert.False(bar.Enabled);
+			});
 		}
 	}
 }
