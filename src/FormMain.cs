@@ -231,9 +231,7 @@ namespace FontBuilder
             Bitmap bmp = null;
             if (ValidateParams() && cboFontStyle.SelectedItem != null)
             {
-                int sc = CharSet.Length;
-                var fampath = ((FontFamilyItem)cboFontStyle.SelectedItem).Path;
-                bmp = GenerateFontBitmap(fampath, CharSet, true);
+                bmp = GenerateFontBitmap(((FontFamilyItem)cboFontStyle.SelectedItem).Path, CharSet, true);
             }
             btnMakeFont.Enabled = bmp != null;
             if (bmp == null)
@@ -285,12 +283,10 @@ namespace FontBuilder
             int topMargin = (int)spnMarginTop.Value;
             int bottomMargin = (int)spnMarginBottom.Value;
             int count = chars.Length;
-            int[] glyphHeights = new int[count];
             int[] glyphWidths = new int[count];
             fontDescChars = new CharDesc[count];
             fontGlyphs = new Glyph[count];
-            Size textureSize;
-            textureSize = new Size();
+            Size textureSize = new Size();
             Point[] points = new Point[count];
             int cellHeight = 0;
             fontSpaceWidth = 0;
@@ -345,12 +341,11 @@ namespace FontBuilder
                     }
                     if (fontGlyphs[i] != null)
                     {
-                        glyphHeights[i] = fontGlyphs[i].Width;
-                        glyphWidths[i] = 0;
+                        glyphWidths[i] = fontGlyphs[i].Width;
                         int glwidth = leftMargin + fontGlyphs[i].Width + rightMargin + gridSize;
                         // Cells with a zero entry here (for example a space) take no atlas space,
                         // but they still get a descriptor entry with their advance.
-                        if (glyphHeights[i] > 0)
+                        if (glyphWidths[i] > 0)
                         {
                             totalWidth += glwidth;
                             if (glwidth > fontMaxGlyphWidth)
@@ -358,7 +353,7 @@ namespace FontBuilder
                         }
                         fontDescChars[i].c = chars[i];
                         fontDescChars[i].width = fontGlyphs[i].Advance;
-                        fontDescChars[i].offset.X = glyphHeights[i] > 0 ? fontGlyphs[i].BearingX - leftMargin : 0;
+                        fontDescChars[i].offset.X = glyphWidths[i] > 0 ? fontGlyphs[i].BearingX - leftMargin : 0;
                         int glyphAscent = fontGlyphs[i].BearingY;
                         int glyphDescent = fontGlyphs[i].Height - glyphAscent;
                         if (glyphAscent > fontMaxGlyphAscent) fontMaxGlyphAscent = glyphAscent;
@@ -370,7 +365,6 @@ namespace FontBuilder
                     else
                     {
                         glyphWidths[i] = 0;
-                        glyphHeights[i] = 0;
                         fontDescChars[i].c = chars[i];
                         fontDescChars[i].width = 0;
                         fontDescChars[i].offset.X = 0;
@@ -389,9 +383,9 @@ namespace FontBuilder
                     Point pt = new Point();
                     for (i = 0; i < count; ++i)
                     {
-                        if (glyphHeights[i] != 0)
+                        if (glyphWidths[i] != 0)
                         {
-                            int boxWidth = leftMargin + glyphHeights[i] + rightMargin + gridSize;
+                            int boxWidth = leftMargin + glyphWidths[i] + rightMargin + gridSize;
                             if (pt.X + boxWidth > textureSize.Width)
                                 textureSize.Width = pt.X + boxWidth;
                             points[i] = pt;
@@ -406,7 +400,7 @@ namespace FontBuilder
                     Point pt = new Point();
                     for (i = 0; i < count; ++i)
                     {
-                        if (glyphHeights[i] != 0)
+                        if (glyphWidths[i] != 0)
                         {
                             points[i] = pt;
                             pt.Y += cellHeight;
@@ -449,13 +443,13 @@ namespace FontBuilder
                     while (true)
                     {
                         Point pt = new Point();
-                        bool this_it_must_be_placed_to_the_next_row = false;
+                        bool outOfSpace = false;
                         helpWidth = 0;
                         for (i = 0; i < count; ++i)
                         {
-                            if (glyphHeights[i] != 0)
+                            if (glyphWidths[i] != 0)
                             {
-                                int boxWidth = leftMargin + glyphHeights[i] + rightMargin + gridSize;
+                                int boxWidth = leftMargin + glyphWidths[i] + rightMargin + gridSize;
                                 // The >= means a box that would end exactly on the right edge also
                                 // moves to the next row.
                                 if (pt.X + boxWidth >= textureSize.Width)
@@ -465,7 +459,7 @@ namespace FontBuilder
                                 }
                                 if (pt.Y + cellHeight > textureSize.Height)
                                 {
-                                    this_it_must_be_placed_to_the_next_row = true;
+                                    outOfSpace = true;
                                     break;
                                 }
                                 points[i] = pt;
@@ -478,7 +472,7 @@ namespace FontBuilder
                                     helpWidth = pt.X;
                             }
                         }
-                        if (this_it_must_be_placed_to_the_next_row == false)
+                        if (outOfSpace == false)
                             break;
 
                         // increase texture size
@@ -529,19 +523,15 @@ namespace FontBuilder
                     // The glyphs are blended over the cleared background; the cells never overlap,
                     // so each keeps its own pixels.
 
-                    int maxYPoint = -1;
                     for (i = 0; i < count; ++i)
                     {
-                        if (maxYPoint < points[i].Y)
-                            maxYPoint = points[i].Y;
-
-                        if (glyphHeights[i] > 0)
+                        if (glyphWidths[i] > 0)
                         {
                             fontDescChars[i].rect.X = points[i].X;
                             // The cell's top row is reserved for the horizontal grid line, so the
                             // glyph rectangle starts gridSize rows lower.
                             fontDescChars[i].rect.Y = points[i].Y + gridSize;
-                            fontDescChars[i].rect.Width = leftMargin + glyphHeights[i] + rightMargin;
+                            fontDescChars[i].rect.Width = leftMargin + glyphWidths[i] + rightMargin;
                             fontDescChars[i].rect.Height = topMargin + fontHeight + bottomMargin;
                             // Offsets are measured from the pen position to the cell's top-left
                             // corner, so the padding is taken off here and from BearingX.
@@ -622,22 +612,22 @@ namespace FontBuilder
                         p32h++;
                     }
                 }
-                if (glyphHeights[i] > 0)
+                if (glyphWidths[i] > 0)
                 {
                     // This is the column just right of the glyph box, one pixel past its right
                     // padding. It starts one scanline below the cell's top row, so the vertical
                     // line begins under the horizontal one.
-                    int offsetToVerticalGridLine = BitmapWidthWithPadding + points[i].X + leftMargin + glyphHeights[i] + rightMargin;
+                    int offsetToVerticalGridLine = BitmapWidthWithPadding + points[i].X + leftMargin + glyphWidths[i] + rightMargin;
                     uint* p32v = p32 + offsetToVerticalGridLine;
 
 
                     // The vertical line covers cellHeight - 1 rows because the cell's first row
                     // already belongs to the horizontal grid line.
-                    int cntVerticalROWsGridPixels_min1 = cellHeight - 1;
-                    while (cntVerticalROWsGridPixels_min1 > 0)
+                    int verticalGridPixels = cellHeight - 1;
+                    while (verticalGridPixels > 0)
                     {
                         *p32v = colorGrid;
-                        cntVerticalROWsGridPixels_min1--;
+                        verticalGridPixels--;
                         p32v += BitmapWidthWithPadding;
                     }
                 }
@@ -769,7 +759,7 @@ namespace FontBuilder
             // is why rows are written from the last one up.
             writer.Write((Byte)0);     // IDLength
             writer.Write((Byte)0);     // ColorMapType
-            writer.Write((Byte)imageType); // ImageType
+            writer.Write(imageType); // ImageType
             writer.Write((UInt16)0);   // FirstEntryIndex
             writer.Write((UInt16)0);   // ColorMapLength
             writer.Write((Byte)0);     // ColorMapEntrySize
@@ -879,19 +869,19 @@ namespace FontBuilder
             // Every ordered pair of distinct glyph objects is queried, so the cost is n²
             // GetKerning calls. Only non-zero kerning is written. Characters that share the
             // missing-glyph object are never paired with each other.
-            foreach (Glyph fontGlyphsi in fontGlyphs)
+            foreach (Glyph left in fontGlyphs)
             {
-                if (fontGlyphsi != null)
+                if (left != null)
                 {
-                    foreach (Glyph fontGlyphsj in fontGlyphs)
+                    foreach (Glyph right in fontGlyphs)
                     {
-                        if (fontGlyphsj != null && fontGlyphsi != fontGlyphsj)
+                        if (right != null && left != right)
                         {
-                            int kernOfs = fontGlyphsi.GetKerning(fontGlyphsj);
+                            int kernOfs = left.GetKerning(right);
                             if (kernOfs != 0)
                             {
                                 xmlDoc.WriteStartElement("Kerning");
-                                xmlDoc.WriteAttributeString("pair", fontGlyphsi.Char.ToString() + fontGlyphsj.Char.ToString());
+                                xmlDoc.WriteAttributeString("pair", left.Char.ToString() + right.Char.ToString());
                                 xmlDoc.WriteAttributeString("offset", kernOfs.ToString());
                                 xmlDoc.WriteEndElement();
                             }
