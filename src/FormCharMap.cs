@@ -63,7 +63,7 @@ namespace FontBuilder
         /// Yields only characters the font has, from listed sets, in list order. The loop treats 0
         /// from GetFirstChar or GetNextChar as no further character.
         /// </summary>
-        public string SelectedCharacters2
+        public string SelectedCharactersInFont
         {
             get
             {

@@ -1363,7 +1363,7 @@ namespace FontBuilder
             formCharMap.FontPath = item.Path;
             if (formCharMap.ShowDialog() == DialogResult.OK)
             {
-                tbChars.Text = formCharMap.SelectedCharacters2;
+                tbChars.Text = formCharMap.SelectedCharactersInFont;
             }
         }
 
