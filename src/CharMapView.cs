@@ -241,7 +241,7 @@ namespace FontBuilder
 		private void InitializeVScrollSettings()
 		{
 			// For example, 95 cells in 10 columns gives 10 rows, the last one partly filled.
-			numRows = (int)Math.Ceiling((double)cells.Count / (double)numVisibleColumns);
+			numRows = (int)Math.Ceiling((double)cells.Count / numVisibleColumns);
 
 			if (numRows <= numVisibleRows)
 			{

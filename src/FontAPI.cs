@@ -391,14 +391,14 @@ namespace FontBuilder
 			if (face != null)
 			{
 				FreeTypeAPI.FT_Matrix matrix;
-				float deflection1 = 0f;
-				float deflection2 = 1f;
+				float sinAngle = 0f;
+				float cosAngle = 1f;
 
 				if (deflection != 0)
 				{
 					float angle = (float)(deflection * Math.PI / 180.0);
-					deflection1 = (float)Math.Sin(angle);
-					deflection2 = (float)Math.Cos(angle);
+					sinAngle = (float)Math.Sin(angle);
+					cosAngle = (float)Math.Cos(angle);
 				}
 
                 // Values are 16.16 fixed point, so 1.0 becomes 65536. With deflection 0 the matrix
@@ -407,8 +407,8 @@ namespace FontBuilder
                 matrix.xx = (int)(scaleX * 1 * 65536);
 				// yx is always 0, so the slant never moves glyphs vertically.
 				matrix.yx = (int)(scaleY * 0 * 65536);
-                matrix.xy = (int)(scaleX * deflection1 * 65536);
-				matrix.yy = (int)(scaleY * deflection2 * 65536);
+                matrix.xy = (int)(scaleX * sinAngle * 65536);
+				matrix.yy = (int)(scaleY * cosAngle * 65536);
 				FreeTypeAPI.FT_Set_Transform(face, &matrix, null);
 			}
 		}
